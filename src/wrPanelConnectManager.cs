@@ -186,9 +186,8 @@ public class wrPanelConnectManager : MonoBehaviour
 				} else {
 					string data = jd_fromWeb["data"].ToString();
 					errText.text = "服务器大叔正在睡觉,\n请重试...";
-					// This hides the panel's own loading object, not netLoadingPanel, and
 					// connectErr and wrPanel are left as they were.
-					wrPnl.netLoadingPanel.SetActive(false);
+					netLoadingPanel.SetActive(false);
 				}
             }
         }
