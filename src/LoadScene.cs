@@ -162,8 +162,7 @@ public class LoadScene : MonoBehaviour
         {
             Debug.Log("--sendandroid");
 
-            string androidmsg = AndroidManager.PURCHASE_OPEN_MOREGAME;
-            AndroidManager.Instance.sendToAndroid(androidmsg);
+            AndroidManager.Instance.sendToAndroid(AndroidManager.PURCHASE_OPEN_MOREGAME);
         }
     }
 
@@ -188,8 +187,7 @@ public class LoadScene : MonoBehaviour
         {
             Debug.Log("--sendandroid");
 
-            string androidmsg = AndroidManager.ANDROID_YIDONG_GD_EXIT;
-            AndroidManager.Instance.sendToAndroid(androidmsg);
+            AndroidManager.Instance.sendToAndroid(AndroidManager.ANDROID_YIDONG_GD_EXIT);
         }
         else 
         {
@@ -246,8 +244,7 @@ public class LoadScene : MonoBehaviour
         {
             if (PlayerPrefs.GetString("whoareyou") == "360GWB" || PlayerPrefs.GetString("whoareyou") == "YidongGD")
             {
-                string androidmsg = AndroidManager.ANDROID_YIDONG_GD_EXIT;
-                AndroidManager.Instance.sendToAndroid(androidmsg);
+                AndroidManager.Instance.sendToAndroid(AndroidManager.ANDROID_YIDONG_GD_EXIT);
             }
             else
             {
