@@ -67,16 +67,14 @@ public class wrPanelConnectManager : MonoBehaviour
             NewEvent newEvent = NewEvent.GetInstance();
 			string url = newEvent.URL + "getwklrank?uid=" + newEvent.uid;
 			
-			WWW www = null;
-			www = new WWW(url);
+			WWW www = new WWW(url);
 
             // Marks a request in flight with type 2 before polling starts.
             NewEvent.IsReques = true;
             NewEvent.RequesType = 2;
             
-            float temTimer = 0.0f;
             // 连接服务器
-            StartCoroutine(connectTest(www, temTimer));
+            StartCoroutine(connectTest(www, 0.0f));
         }
     }
 
