@@ -18,12 +18,12 @@ while (true)
 {
     HttpListenerContext context = listener.GetContext();
     string uid = context.Request.QueryString["uid"];
-    object reply = players.Any(p => p[0] == uid)
-        ? new { result = "1", data = players.Select((p, i) => new { rank = i + 1, name = p[1], score = int.Parse(p[2]) }) }
-        : new { result = "0", data = "no player " + uid };
     Console.WriteLine(context.Request.Url.PathAndQuery);
     if (context.Request.Url.AbsolutePath == "/getwklrank")
     {
+        object reply = players.Any(p => p[0] == uid)
+            ? new { result = "1", data = players.Select((p, i) => new { rank = i + 1, name = p[1], score = int.Parse(p[2]) }) }
+            : new { result = "0", data = "no player " + uid };
         context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply)));
     }
     else
